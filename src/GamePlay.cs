@@ -143,10 +143,6 @@ public class GamePlay : MonoBehaviour {
 		Continue.transform.localPosition = new Vector3(10000,0,0);
 		Record.active = false;
 
-		// opponent is still 0 here because it is assigned below, so maxMPH is always 4 on the
-		// first Setup call; moving this line after the opponent choice would change the opponent's
-		// speed cap to 6, 8 or 10.
-		maxMPH = 4+(opponent*2);
 		level = savedInfo.GetLevel();
 		lap = 1;
 		lap2 = 1;
@@ -158,6 +154,8 @@ public class GamePlay : MonoBehaviour {
 		} else {
 			opponent = (savedInfo.GetProgress() % 3) + 1;
 		}
+		// The opponent's speed cap is 6, 8 or 10 by opponent.
+		maxMPH = 4+(opponent*2);
 
 		Debug.Log ("Loading opponent "+opponent);
 
