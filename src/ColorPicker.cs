@@ -4,7 +4,7 @@ using System;
 public class ColorPicker : MonoBehaviour {
 
 	GameObject Car;
-	Object[] textures;
+	UnityEngine.Object[] textures;
 	SavedInfo savedInfo;
 	int color;
 	
