@@ -73,8 +73,12 @@ public static class Host {
 			if(script.gameObject.activeInHierarchy) Call(script, "Update");
 		}
 		foreach(Routine routine in routines.ToList()) {
-			if(!components.Contains(routine.owner) || routine.due <= Time.time) routines.Remove(routine);
-			if(components.Contains(routine.owner) && routine.due <= Time.time) Resume(routine);
+			if(!components.Contains(routine.owner)) {
+				routines.Remove(routine);
+			} else if(routine.due <= Time.time) {
+				routines.Remove(routine);
+				Resume(routine);
+			}
 		}
 		foreach(Object obj in destroyed.ToList()) {
 			if(obj is GameObject) Remove((GameObject) obj);
