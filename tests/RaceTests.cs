@@ -48,9 +48,7 @@ public class RaceTests {
 
 	[Fact]
 	public void RightAnswersSpeedUpBySecondsLeftAndSnapPastTen() {
-		SavedInfo saved = World.Begin();
-		saved.turboBoost = 2;
-		World.Do("load GamePlay", "press Start", "wait 5.1");
+		World.Race(setup: saved => saved.turboBoost = 2);
 		int right = World.Right();
 		World.Do("press Answer" + right);
 		Assert.Equal(2.25f, World.Tween("Car").timeScale);
@@ -73,9 +71,7 @@ public class RaceTests {
 
 	[Fact]
 	public void WrongAnswersSlowByOneDownToOneUnlessAFreePassTakesThem() {
-		SavedInfo saved = World.Begin();
-		saved.freePass = 1;
-		World.Do("load GamePlay", "press Start", "wait 5.1");
+		World.Race(setup: saved => saved.freePass = 1);
 		World.Tween("Car").timeScale = 3;
 		World.Do("press Answer" + (World.Right() % 5 + 1), "wait 0.04");
 		Assert.Equal(3f, World.Tween("Car").timeScale);
@@ -92,9 +88,7 @@ public class RaceTests {
 
 	[Fact]
 	public void StartBoostSetsTheStartingSpeed() {
-		SavedInfo saved = World.Begin();
-		saved.startBoost = 2;
-		World.Do("load GamePlay", "press Start", "wait 5.1");
+		World.Race(setup: saved => saved.startBoost = 2);
 		Assert.Equal(2f, World.Tween("Car").timeScale);
 		Assert.Equal(3000f, GameObject.Find("Car/tyre1").GetComponent<TireSpin>().speed);
 		Assert.Equal(1500f, GameObject.Find("Car2/tyre1").GetComponent<TireSpin>().speed);
@@ -175,11 +169,7 @@ public class RaceTests {
 
 	[Fact]
 	public void RecordIsKeptOnlyWhenFasterAndContinueOnlyBeforeProgressThirty() {
-		SavedInfo saved = World.Begin();
-		saved.SetLevel(10);
-		for(int i = 0; i < 29; i++) saved.SetProgress();
-		saved.SetLevelData(0.05f);
-		World.Do("load GamePlay", "press Start", "wait 5.1");
+		SavedInfo saved = World.Race(10, 29, record => record.SetLevelData(0.05f));
 		GameObject.Find("GamePlay").SendMessage("NewLap", 3);
 		World.Do("wait 3.1");
 		Assert.Equal(0.05f, saved.GetLevelData());

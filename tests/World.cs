@@ -20,11 +20,13 @@ static class World {
 		return GameObject.Find("Save").GetComponent<SavedInfo>();
 	}
 
-	// A race at the level and progress given, started and past its countdown, with a question up.
-	public static SavedInfo Race(int level = 1, int progress = 0) {
+	// A race at the level and progress given, after the setup, started and past its countdown, with a
+	// question up.
+	public static SavedInfo Race(int level = 1, int progress = 0, Action<SavedInfo> setup = null) {
 		SavedInfo saved = Begin();
 		saved.SetLevel(level);
 		for(int i = 0; i < progress; i++) saved.SetProgress();
+		if(setup != null) setup(saved);
 		Do("load GamePlay", "press Start", "wait 5.1");
 		return saved;
 	}
