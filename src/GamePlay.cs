@@ -63,7 +63,7 @@ public class GamePlay : MonoBehaviour {
 	public string zoneString = string.Empty;
 
 	void Start () {
-		state = GamePlay.GameState.Setup;
+		state = GameState.Setup;
 		savedInfo = GameObject.Find("Save").GetComponent("SavedInfo") as SavedInfo;
 		Setup();
 		AddBonuses();
@@ -541,7 +541,7 @@ public class GamePlay : MonoBehaviour {
 			StartCoroutine ("ClearAnswer");
 			// Coins round up from a third of the seconds left: 10 gives 4, 7 gives 3, 0 gives 0.
 			coinsTotal += CalculateCoins (timer);
-			Coins.GetComponentInChildren<UILabel>().text = string.Empty+coinsTotal;
+			Coins.GetComponentInChildren<UILabel>().text = coinsTotal.ToString();
 		}
 		SetTires1(Car.GetComponentInChildren<hoMove>().tween.timeScale);
 		// Going back to Start makes the next Update build a new question.
