@@ -22,7 +22,6 @@ public class ColorPicker : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	GameObject.Find("MenuMusic").audio.Play();
-	return;
 	}
 	
 	// Update is called once per frame
